@@ -1,0 +1,6 @@
+/// <summary>
+/// Level-failed screen: the pop-up entry and exit as they are.
+/// </summary>
+public class LevelFailedHandler : PopUpAnimationHandler
+{
+}
