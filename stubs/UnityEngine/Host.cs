@@ -96,16 +96,18 @@ namespace UnityEngine
         {
             if (building) return;
             foreach (GameObject go in ActiveTree(root))
-                foreach (Behaviour b in go.components.OfType<Behaviour>().ToArray())
-                {
-                    if (b.destroyed || !go.activeInHierarchy) continue;
-                    if (!b.awoken)
-                    {
-                        b.awoken = true;
-                        Call(b, "Awake");
-                    }
-                    if (b.enabled && go.activeInHierarchy) Call(b, "OnEnable");
-                }
+                foreach (Behaviour b in go.components.OfType<Behaviour>().ToArray()) WakeOne(b);
+        }
+
+        internal static void WakeOne(Behaviour b)
+        {
+            if (building || b.destroyed || !b.gameObject.activeInHierarchy) return;
+            if (!b.awoken)
+            {
+                b.awoken = true;
+                Call(b, "Awake");
+            }
+            if (b.enabled && b.gameObject.activeInHierarchy) Call(b, "OnEnable");
         }
 
         // OnDisable for a deactivated object; its coroutines stop, as in Unity.

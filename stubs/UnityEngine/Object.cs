@@ -120,7 +120,7 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             FillInspectorDefaults(c);
             Attach(c);
-            if (activeInHierarchy && !Host.building) Host.Wake(this);
+            if (activeInHierarchy && c is Behaviour b) Host.WakeOne(b);
             return c;
         }
 
