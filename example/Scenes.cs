@@ -119,6 +119,7 @@ public static class Scenes
         u.UI_Weapons = Many(7, i => new Sprite());
         u.img_HealthUpgradedDisplay = Many(4, i => Obj("HealthUpgraded" + i, m.obj_CS).AddComponent<Image>());
         u.img_PacksUpgradedDisplay = Many(4, i => Obj("PacksUpgraded" + i, m.obj_CS).AddComponent<Image>());
+        for (int i = 0; i < 4; i++) u.img_HealthUpgradedDisplay[i].enabled = u.img_PacksUpgradedDisplay[i].enabled = false;
         Fill(u);
 
         Fill(Obj("Coins", canvas).AddComponent<UpdateCoinCount>());
