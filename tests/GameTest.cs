@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -7,10 +10,13 @@ using Xunit;
 /// <summary>Each test starts from a fresh engine, fresh session values and the example's scenes.</summary>
 public abstract class GameTest
 {
+    static readonly (FieldInfo field, object value)[] initial = typeof(StaticVariables).GetFields(BindingFlags.Public | BindingFlags.Static)
+        .Select(f => (f, f.GetValue(null) is Array a ? a.Clone() : f.GetValue(null))).ToArray();
+
     protected GameTest()
     {
         Host.Reset();
-        typeof(StaticVariables).TypeInitializer.Invoke(null, null);
+        foreach (var (field, value) in initial) field.SetValue(null, value is Array a ? a.Clone() : value);
         Scenes.Register();
     }
 
@@ -24,5 +30,5 @@ public abstract class GameTest
 
     protected static string Scene => SceneManager.GetActiveScene().name;
 
-    protected static T Find<T>() where T : Object => Object.FindObjectOfType<T>();
+    protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 }

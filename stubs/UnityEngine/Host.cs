@@ -73,6 +73,7 @@ namespace UnityEngine
             Time.frameCount = 0;
             PlayerPrefs.DeleteAll();
             AudioListener.volume = 1f;
+            Random.InitState(0);
             Physics.Reset();
             CrossPlatformInputManager.Reset();
         }
