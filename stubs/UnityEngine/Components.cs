@@ -11,22 +11,18 @@ namespace UnityEngine
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public readonly List<string> triggers = new List<string>();
-        public string lastPlayed;
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void Play(string stateName) { lastPlayed = stateName; }
     }
 
     public class Material
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
-        public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
         public void SetColor(string name, Color value) { colors[name] = value; }
         public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : Color.white; }
     }
@@ -59,7 +55,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
         public bool isPlaying { get; private set; }
         public AudioClip lastOneShot { get; private set; }
         public void Play() { isPlaying = clip != null; }
@@ -87,7 +82,6 @@ namespace UnityEngine.UI
 {
     public class Graphic : Behaviour
     {
-        public Color color = Color.white;
         public bool raycastTarget = true;
     }
 

@@ -181,7 +181,6 @@ namespace UnityEngine
         }
 
         internal static void AddInvoke(MonoBehaviour owner, string method, float delay) { invokes.Add((owner, method, now + delay)); }
-        internal static void CancelInvokes(MonoBehaviour owner) { invokes.RemoveAll(i => ReferenceEquals(i.owner, owner)); }
 
         internal static void ScheduleDestroy(Object target, float delay)
         {
@@ -242,7 +241,6 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
         public static void LogWarning(object message) { Console.Error.WriteLine("Warning: " + message); }
-        public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
     }
 
     public static class PlayerPrefs
@@ -251,14 +249,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
-        public static void SetString(string key, string value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); }
         public static void DeleteAll() { values.Clear(); }
-        public static void Save() { }
     }
 
     public static class Screen

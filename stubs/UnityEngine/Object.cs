@@ -77,7 +77,6 @@ namespace UnityEngine
         bool active = true;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
 
@@ -202,7 +201,7 @@ namespace UnityEngine
 
         internal GameObject Clone(Transform parent)
         {
-            var copy = new GameObject(name) { tag = tag, layer = layer, active = active };
+            var copy = new GameObject(name) { tag = tag, active = active };
             if (transform is RectTransform) copy.transform.BecomeRect();
             copy.transform.SetParent(parent, false);
             copy.transform.localPosition = transform.localPosition;
@@ -231,7 +230,6 @@ namespace UnityEngine
         public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
@@ -263,10 +261,8 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public void Invoke(string methodName, float time) { Host.AddInvoke(this, methodName, time); }
-        public void CancelInvoke() { Host.CancelInvokes(this); }
         public Coroutine StartCoroutine(IEnumerator routine) { return Host.StartRoutine(this, routine); }
         public void StopAllCoroutines() { Host.StopRoutines(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }

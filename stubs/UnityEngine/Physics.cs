@@ -42,15 +42,12 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public float mass = 1f;
-        public bool isKinematic;
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             switch (mode)
             {
                 case ForceMode.Impulse: velocity += force / mass; break;
-                case ForceMode.VelocityChange: velocity += force; break;
-                case ForceMode.Acceleration: velocity += force * Time.deltaTime; break;
                 default: velocity += force * Time.deltaTime / mass; break;
             }
         }
@@ -92,7 +89,7 @@ namespace UnityEngine
         internal static void Step(float dt)
         {
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
-                if (!body.isKinematic) body.transform.position += body.velocity * dt;
+                body.transform.position += body.velocity * dt;
             foreach (AI.NavMeshAgent agent in Object.FindObjectsOfType<AI.NavMeshAgent>())
                 if (agent.enabled) agent.Step(dt);
 
@@ -202,7 +199,7 @@ namespace UnityEngine.AI
         public float stoppingDistance;
         public bool updateRotation = true;
         public bool updatePosition = true;
-        public bool isStopped;
+        bool isStopped;
 
         public Vector3 destination
         {

@@ -1,11 +1,10 @@
 // Stand-in for Unity's engine (Transform, RectTransform): not the real engine, written from what
 // the scripts call. Position, rotation and scale are kept locally and composed through parents.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -35,9 +34,7 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         public Transform Find(string n)
         {
