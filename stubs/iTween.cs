@@ -48,7 +48,7 @@ public class iTween : MonoBehaviour
         tween.onUpdateTarget = args.ContainsKey("onupdatetarget") ? (GameObject)args["onupdatetarget"] : target;
     }
 
-    /// <summary>Moves to "position" or to any of "x", "y", "z" (position, or localPosition with "islocal").</summary>
+    /// <summary>Moves to any of "x", "y", "z" (position, or localPosition with "islocal").</summary>
     public static void MoveTo(GameObject target, Hashtable args) { Launch(target, args, Kind.Move); }
 
     /// <summary>Scales localScale to "scale".</summary>
@@ -102,10 +102,7 @@ public class iTween : MonoBehaviour
         switch (kind)
         {
             case Kind.Move:
-                if (args.ContainsKey("position"))
-                    end = ToArray((Vector3)args["position"]);
-                else
-                    TakeAxes();
+                TakeAxes();
                 break;
             case Kind.Scale:
                 end = ToArray((Vector3)args["scale"]);
