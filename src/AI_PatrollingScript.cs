@@ -161,8 +161,9 @@ public class AI_PatrollingScript : MonoBehaviour
     {
         if (MbAlert)
         {
-            Quaternion lookDir = Quaternion.LookRotation(T_aiTarget.position - this.gameObject.transform.position);
-            lookDir.x = 0;
+            Vector3 lookTarget = T_aiTarget.position - this.gameObject.transform.position;
+            lookTarget.y = 0;
+            Quaternion lookDir = Quaternion.LookRotation(lookTarget);
             // The blend factor is 25 times deltaTime: about 0.42 at 60 fps, and a full snap at 25
             // fps or less.
             transform.rotation = Quaternion.Slerp(this.gameObject.transform.rotation, lookDir, 25.0f * Time.deltaTime);

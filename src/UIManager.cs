@@ -346,7 +346,8 @@ public class UIManager : MonoBehaviour
 
         scr_TPSPlayer = scr_TPSUserHandler.m_Character;
 
-        iTween.RotateTo(scr_AutoRotation.gameObject, iTween.Hash("rotation", scr_AutoRotation.initialRotation, "time", 1, "islocal", true, "delay", 0.5f, "easetype", iTween.EaseType.linear));
+        if (scr_AutoRotation)
+            iTween.RotateTo(scr_AutoRotation.gameObject, iTween.Hash("rotation", scr_AutoRotation.initialRotation, "time", 1, "islocal", true, "delay", 0.5f, "easetype", iTween.EaseType.linear));
         iTween.MoveTo(scr_TPSPlayer.obj_cameraFocalPoint, iTween.Hash("y", 0, "time", 1f, "easetype", iTween.EaseType.linear, "islocal", true));
 
         // A death resume restores full health, revives the animator and grants a 5 second shield;

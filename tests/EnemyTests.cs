@@ -113,7 +113,7 @@ public class EnemyTests : GameTest
         AICharacterControl c = Cop(V(0, -0.8f));
         Input.SetButtonDown("Attack");
         Host.Run(0.1f);
-        Assert.Equal(69, StaticVariables.iXPOnHit);
+        Assert.Equal(35, StaticVariables.iXPOnHit);
         Assert.Equal(0.8f, c.img_LifeBar.fillAmount, 3);
         Host.Run(2f); Assert.True(c.character.mb_IsDead && !c.img_LifeBar.transform.parent.gameObject.activeSelf);
     }
@@ -146,12 +146,14 @@ public class EnemyTests : GameTest
     [Fact]
     public void GuardEyeAlertsKillsIn1_5sFailResets()
     {
+        GameObject.Find("AITargetShoot").transform.localPosition = new Vector3(1.5f, 1.5f, 0);
         AI_PatrollingScript g = Guard(0, -1.5f, 1);
         Animator a = g.GetComponent<Animator>();
         Host.Frame(0.02f);
         Assert.True(g.MbAlert && a.GetBool("Fire"));
         Assert.Equal(new Color(1f, 0.019607844f, 0f, 0.13725491f), Tint(g._goEyeObj));
         Host.Run(1.4f); Assert.False(Me.mb_IsDead);
+        Assert.True(Vector3.Distance(g.transform.forward, V(1, 1).normalized) + Vector3.Distance(g.transform.up, Vector3.up) < 0.01f);
         Host.Run(0.2f);
         Assert.True(Me.mb_IsDead && StaticVariables.mGameState == e_GAME_STATE.Camera_End);
         Assert.False(g.MbAlert || a.GetBool("Fire"));

@@ -124,7 +124,7 @@ public class LevelTests : GameTest
         Attack();
         Assert.Equal(125 - 31, cop.character.mi_CurrentHealth);
         Assert.Equal(94 / 125f, cop.img_LifeBar.fillAmount, 3);
-        Assert.Equal(129, StaticVariables.iXPOnHit);
+        Assert.Equal(65, StaticVariables.iXPOnHit);
         Assert.Equal(1 / 12f, UI.img_LifeOfWeapon.fillAmount, 3);
 
         Host.Run(0.4f);

@@ -128,8 +128,8 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 			}
 
 			character.mi_CurrentHealth = character.mi_InitialHealth;
-			// Level 1 gives 1.0, level 2 gives 1.5 and level 3 gives 2.0.
-			maximumSpeed = 1.0f + ((i_AILevel - 1) * 0.5f);
+			// Level 1 gives 1.0, level 2 gives 1.5 and level 3, like 0 or less, gives 2.0.
+			maximumSpeed = 1.0f + (((i_AILevel > 0 ? i_AILevel : 3) - 1) * 0.5f);
 		}
 
 		// Update is called once per frame
@@ -396,9 +396,9 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 					SoundsHandler.Instance.OnPlayEffect (eEffectSoundSource.Punch);
 
 				if (_col.transform.GetComponentInParent<ThirdPersonCharacter> ().mWeapon)
-					StaticVariables.iXPOnHit += (65 + (65 * i_AILevel - 1));
+					StaticVariables.iXPOnHit += (65 + (65 * (i_AILevel - 1)));
 				else
-					StaticVariables.iXPOnHit += (35 + (35 * i_AILevel - 1));
+					StaticVariables.iXPOnHit += (35 + (35 * (i_AILevel - 1)));
 
 
 				// Damage comes from the attacker's mi_HitLifeVal, not from this officer's level.
