@@ -148,7 +148,7 @@ public class AI_PatrollingScript : MonoBehaviour
             Destroy(bulletShot, 0.2f);
 
 
-            NewBullet = Instantiate(_goBulletPrefab, BulletPosition.transform.position, Quaternion.identity) as GameObject;
+            NewBullet = Instantiate(_goBulletPrefab, BulletPosition.transform.position, Quaternion.identity);
             Vector3 newTarget = new Vector3(T_aiTarget.position.x + shootDifference, T_aiTarget.position.y + shootDifference, T_aiTarget.position.z + shootDifference);
             // An impulse of 0.05 along the unit direction, so bullet speed depends on its
             // Rigidbody mass, not on the distance to the target.

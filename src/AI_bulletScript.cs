@@ -17,7 +17,7 @@ public class AI_bulletScript : MonoBehaviour
         {
             // Requires a ThirdPersonUserControl on the player or one of its parents.
             col.gameObject.GetComponentInParent<ThirdPersonUserControl>().m_GetHit = true;
-            hitEffect = Instantiate(bloodEffect, transform.position, Quaternion.identity) as GameObject;
+            hitEffect = Instantiate(bloodEffect, transform.position, Quaternion.identity);
             if (hitEffect)
             {
                 Destroy(hitEffect, 0.1f);

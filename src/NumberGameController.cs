@@ -38,8 +38,7 @@ public class NumberGameController : MonoBehaviour {
 		obj_Success.SetActive(false);
 
 		_OutputList.Clear();
-		_OutputList.Add(0
-                    );
+		_OutputList.Add(0);
 		_OutputList.Add(0);
 		_OutputList.Add(0);
 		_OutputList.Add(0);
@@ -54,9 +53,8 @@ public class NumberGameController : MonoBehaviour {
 	void generateLockValue() {
 		List<int> _TempList = new List<int>{0,1,2,3,4,5,6,7,8,9};
 		_LockNoList.Clear();
-		int rand = 0;
 		for(int i = 0; i < 4; i++) {
-			rand = Random.Range(0, _TempList.Count);
+			int rand = Random.Range(0, _TempList.Count);
 			_LockNoList.Add(_TempList[rand]);
 			_TempList.RemoveAt(rand);
 		}
@@ -90,8 +88,7 @@ public class NumberGameController : MonoBehaviour {
 	/// id is 1-based (1..4) to match the button names; the digit wraps 9 to 0.
 	/// </summary>
 	void IncreaseNo(int id) {
-		int t = 0;
-		t = _OutputList[id-1];
+		int t = _OutputList[id-1];
 		t++;
 		if(t>9) {
 			t = 0;
@@ -104,8 +101,7 @@ public class NumberGameController : MonoBehaviour {
 	/// Wraps 0 to 9, mirroring IncreaseNo.
 	/// </summary>
 	void DecreaseNo(int id) {
-		int t = 0;
-		t = _OutputList[id-1];
+		int t = _OutputList[id-1];
 		t--;
 		if(t<0) {
 			t = 9;

@@ -41,10 +41,9 @@ public class PlayerCollisionHandler : MonoBehaviour
             // Damage is the attacker's mi_HitLifeVal; with 100 health and a hit of 25, one hit
             // sets the bar ratio to 0.75.
             scr_TPSUserControl.m_Character.mi_CurrentHealth -= _col.transform.GetComponentInParent<ThirdPersonCharacter>().mi_HitLifeVal;
-            Quaternion rot = Quaternion.FromToRotation(Vector3.up, _col.contacts[0].normal);
-            GameObject nAs = Instantiate(obj_Blood, _col.contacts[0].point, Quaternion.identity) as GameObject;
+            Instantiate(obj_Blood, _col.contacts[0].point, Quaternion.identity);
             //Slider
-            float fLiveRatio = (float)scr_TPSUserControl.m_Character.mi_CurrentHealth / (float)scr_TPSUserControl.m_Character.mi_InitialHealth;
+            float fLiveRatio = (float)scr_TPSUserControl.m_Character.mi_CurrentHealth / scr_TPSUserControl.m_Character.mi_InitialHealth;
             UIManager.Instance.UpdatePlayerHealth(fLiveRatio);
         }
     }
@@ -109,7 +108,7 @@ public class PlayerCollisionHandler : MonoBehaviour
         scr_TPSUserControl.m_Character.mi_CurrentHealth = 0;
         scr_TPSUserControl.m_Character.PlayDeathAnimation();
         //Slider
-        float fLiveRatio = (float)scr_TPSUserControl.m_Character.mi_CurrentHealth / (float)scr_TPSUserControl.m_Character.mi_InitialHealth;
+        float fLiveRatio = (float)scr_TPSUserControl.m_Character.mi_CurrentHealth / scr_TPSUserControl.m_Character.mi_InitialHealth;
         UIManager.Instance.UpdatePlayerHealth(fLiveRatio);
     }
 

@@ -39,14 +39,11 @@ public class StoryBoard : MonoBehaviour {
             _StoryBoard[pageID - 2].SetActive(false);
         }
         _StoryBoard[pageID - 1].SetActive(true);
-        _canvasGroups = null;
         _canvasGroups = _StoryBoard[pageID - 1].GetComponentsInChildren<CanvasGroup>();
         SetCanvasAlphaValues(0);
         iTween.ValueTo(this.gameObject, iTween.Hash("from", 0.0f, "to", 1f, "time", 0.75f, "easetype", iTween.EaseType.easeOutQuad, "onupdate", "SetCanvasAlphaValues", "onupdatetarget", this.gameObject));
-        _txtFile = null;
         _txtFile = _StoryBoard[pageID-1].GetComponentsInChildren<Text>();
 
-        _strFiles = null;
         // The authored texts are saved before clearing so typing can rebuild them, and Next can
         // show them in full.
         _strFiles = new string[_txtFile.Length];

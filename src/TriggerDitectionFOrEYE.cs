@@ -80,10 +80,9 @@ public class TriggerDitectionFOrEYE : MonoBehaviour {
     {
         AICharacterControl[] allCops = FindObjectsOfType<AICharacterControl>();
         Debug.Log("Total Police ::" + allCops.Length);
-        float dis = 0;
         foreach(AICharacterControl cop in allCops)
         {
-            dis = Vector3.Distance(cop.transform.position, transform.position);
+            float dis = Vector3.Distance(cop.transform.position, transform.position);
             // Every AICharacterControl within 75 units of this trigger starts following the
             // player.
             if (dis < 75)

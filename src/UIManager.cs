@@ -531,7 +531,7 @@ public class UIManager : MonoBehaviour
         scr_TPSUserHandler.m_Character.mi_CurrentHealth = scr_TPSUserHandler.m_Character.mi_InitialHealth;
         // Health is reset to full just above, so this ratio is always 1 unless the initial health
         // is 0.
-        float i_PlayerHeathPer = ((float)scr_TPSUserHandler.m_Character.mi_CurrentHealth / (float)scr_TPSUserHandler.m_Character.mi_InitialHealth);
+        float i_PlayerHeathPer = (float)scr_TPSUserHandler.m_Character.mi_CurrentHealth / scr_TPSUserHandler.m_Character.mi_InitialHealth;
 
         UpdatePlayerHealth(i_PlayerHeathPer);
 
@@ -653,7 +653,7 @@ public class UIManager : MonoBehaviour
             // 12 fills half the bar.
             int val = PlayerPrefs.GetInt(StaticVariables.str_BulletWeapon + StaticVariables.iSelectedWeapon);
             int targetVal = StaticVariables.WeaponHitLifeArray[StaticVariables.iSelectedWeapon];
-            float per = (float)val / (float)targetVal;
+            float per = (float)val / targetVal;
 
             img_LifeOfWeapon.fillAmount = per;
         }

@@ -352,11 +352,9 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 		{
 			AICharacterControl[] _ai = GameObject.FindObjectsOfType<AICharacterControl>();
 
-			float _f_Distance = 0.0f;
-
 			foreach(AICharacterControl _aiCharacter in _ai)
 			{
-				_f_Distance = Vector3.Distance (_aiCharacter.transform.position, this.transform.position);
+				float _f_Distance = Vector3.Distance (_aiCharacter.transform.position, this.transform.position);
 
 				// Alerts every officer within 20 units of this one, this one included.
 				if (_f_Distance < 20.0f)
@@ -405,7 +403,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 				character.mi_CurrentHealth -= _col.transform.GetComponentInParent<ThirdPersonCharacter> ().mi_HitLifeVal;
                 _col.transform.GetComponentInParent<ThirdPersonCharacter>().WeaponHitHandler();
 
-                GameObject _blood = (GameObject)GameObject.Instantiate(obj_Blood,_col.transform.position,Quaternion.identity);
+                GameObject.Instantiate(obj_Blood,_col.transform.position,Quaternion.identity);
                 SetProgressBarVal();
             }
 		}
@@ -423,7 +421,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
 
 		void SetProgressBarVal()
 		{
-			img_LifeBar.fillAmount = (float)character.mi_CurrentHealth / (float)character.mi_InitialHealth;
+			img_LifeBar.fillAmount = (float)character.mi_CurrentHealth / character.mi_InitialHealth;
             
             // Health can drop below zero, so the bar hides at any non-positive fill.
             if(img_LifeBar.fillAmount <= 0.0f)
