@@ -53,7 +53,7 @@ public class AI_PatrollingScript : MonoBehaviour
     {
         if (!mbAlive)
             return;
-        AnimatorContoler();
+        AnimatorController();
         SmoothRotation();
     }
 
@@ -197,7 +197,7 @@ public class AI_PatrollingScript : MonoBehaviour
         mfVal = val;
     }
 
-    void AnimatorContoler()
+    void AnimatorController()
     {
         if (Myanimator)
         {

@@ -16,7 +16,7 @@ public class LevelManager : MonoBehaviour
     /// Unlocks the next level by the rule UIManager.OnSkip uses, then shows the level-complete
     /// screen.
     /// </summary>
-    public void OnReachingChekcPoint()
+    public void OnReachingCheckPoint()
     {
         if (StaticVariables.iSelectedLevel == StaticVariables.iUnlockedLevels &&
             StaticVariables.iUnlockedLevels < StaticVariables.iTotalLevels)

@@ -54,7 +54,7 @@ public class PlayerCollisionHandler : MonoBehaviour
         // CheckPointScript.
         if (_col.gameObject.tag=="EndPoint" && StaticVariables.mGameState == e_GAME_STATE.InGame)
         {
-            LevelManager.instance.OnReachingChekcPoint();
+            LevelManager.instance.OnReachingCheckPoint();
             StaticVariables.iXPOnHit += 75;
             _col.GetComponent<CheckPointScript>().onCollisionCheckPoint();
         }

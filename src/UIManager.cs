@@ -93,7 +93,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            ChekcForHelp();
+            CheckForHelp();
         }
 
         SetSoundImg();
@@ -446,7 +446,7 @@ public class UIManager : MonoBehaviour
     /// Only levels 1, 3, 5, 6, 8 and 9 have help, shown once per level until its PlayerPrefs key
     /// exists.
     /// </summary>
-    void ChekcForHelp()
+    void CheckForHelp()
     {
         if (StaticVariables.iSelectedLevel == 1 || StaticVariables.iSelectedLevel == 3 || StaticVariables.iSelectedLevel == 5 || StaticVariables.iSelectedLevel == 8 || StaticVariables.iSelectedLevel == 6 || StaticVariables.iSelectedLevel == 9)
         {
@@ -531,9 +531,9 @@ public class UIManager : MonoBehaviour
         scr_TPSUserHandler.m_Character.mi_CurrentHealth = scr_TPSUserHandler.m_Character.mi_InitialHealth;
         // Health is reset to full just above, so this ratio is always 1 unless the initial health
         // is 0.
-        float i_PlayerHeathPer = (float)scr_TPSUserHandler.m_Character.mi_CurrentHealth / scr_TPSUserHandler.m_Character.mi_InitialHealth;
+        float f_PlayerHealthPer = (float)scr_TPSUserHandler.m_Character.mi_CurrentHealth / scr_TPSUserHandler.m_Character.mi_InitialHealth;
 
-        UpdatePlayerHealth(i_PlayerHeathPer);
+        UpdatePlayerHealth(f_PlayerHealthPer);
 
         SetPacksCount();
     }
@@ -630,10 +630,10 @@ public class UIManager : MonoBehaviour
 
     void OnNext()
     {
-        LoadNExtScene();
+        LoadNextScene();
     }
 
-    void LoadNExtScene()
+    void LoadNextScene()
     {
         StaticVariables.b_isShowLevelSelection = true;
         StaticVariables.mGameState = e_GAME_STATE.none;
@@ -663,7 +663,7 @@ public class UIManager : MonoBehaviour
     /// Shakes the panel for 1 second, waits slightly longer than that so the shake ends, then fades
     /// it out over 0.25 seconds. The selected weapon is set to -1 first.
     /// </summary>
-    public System.Collections.IEnumerator OnWEaponDestroyUI()
+    public System.Collections.IEnumerator OnWeaponDestroyUI()
     {
         if (obj_WeaponDestroyUI.GetComponent<iTween>())
             yield return null;

@@ -457,15 +457,15 @@ public class UpgradeHandler : MonoBehaviour {
     /// </summary>
     private void setWeaponBulletCountBasedLockValues()
     {
-        string tNSTr = "";
+        string unlockedWeapons = "";
         for (int i = 0; i < 7; i++)
         {
             if (PlayerPrefs.GetInt(StaticVariables.str_BulletWeapon + i) > 0)
-                tNSTr += "1";
+                unlockedWeapons += "1";
             else
-                tNSTr += "0";
+                unlockedWeapons += "0";
         }
-        StaticVariables.strUnlockedWeapon = tNSTr;
+        StaticVariables.strUnlockedWeapon = unlockedWeapons;
     }
 
     void WatchVideoForWeaponSuccess()
@@ -524,7 +524,7 @@ public class UpgradeHandler : MonoBehaviour {
     string str_ConsumablesVideoCheck = "ConsumablesVideoCount_";
     void SetConsumablesData()
     {
-        txt_HealthPackCost.text = "" + healthPAckCost;
+        txt_HealthPackCost.text = "" + healthPackCost;
         txt_HealthPackAvaliableCount.text = "" + StaticVariables.iHealthPackCount;
 
         txt_ShieldPackCost.text = "" + shieldPackCost;
@@ -532,17 +532,17 @@ public class UpgradeHandler : MonoBehaviour {
     }
 
 
-    int healthPAckCost = 1023;
+    int healthPackCost = 1023;
     int shieldPackCost = 1210;
     int healthPackVideo = 3;
-    int shiledPackVideo = 2;
+    int shieldPackVideo = 2;
     void OnPurchasePack()
     {
          if (selectedUpgrade == 1)
         {
-            if (healthPAckCost <= StaticVariables.iTotalCoins)
+            if (healthPackCost <= StaticVariables.iTotalCoins)
             {
-                StaticVariables.iTotalCoins -= healthPAckCost;
+                StaticVariables.iTotalCoins -= healthPackCost;
                 // A coin purchase also resets the video progress for this pack type.
                 PlayerPrefs.SetInt(str_ConsumablesVideoCheck + 1, 0);
                 StaticVariables.iHealthPackCount += 5;
@@ -597,7 +597,7 @@ public class UpgradeHandler : MonoBehaviour {
 
             PlayerPrefs.SetInt(str_ConsumablesVideoCheck + 2, iVideoViewCount);
 
-            if (iVideoViewCount >= shiledPackVideo)
+            if (iVideoViewCount >= shieldPackVideo)
             {
                 StaticVariables.iShieldPackCount += 5;
                 PlayerPrefs.SetInt(str_ConsumablesVideoCheck + 2, 0);

@@ -153,7 +153,7 @@ namespace UnityStandardAssets.Characters.ThirdPerson
             if (iHits <= 0)
             {
                 mWeapon = false;
-                UIManager.Instance.StartCoroutine(UIManager.Instance.OnWEaponDestroyUI());
+                UIManager.Instance.StartCoroutine(UIManager.Instance.OnWeaponDestroyUI());
                 UIManager.Instance.SetWeaponUI(false);
             }
         }
